@@ -184,9 +184,9 @@ namespace EPiServer.Research.Plugins.NHunspell
         {
             get
             {
-                // The serializer yields JSON arrays as object[]; non-string items become null
-                // entries.
-                object[] words = @params[1] as object[];
+                // The serializer yields JSON arrays as object[], or as an ArrayList under Mono;
+                // non-string items become null entries.
+                System.Collections.IList words = @params[1] as System.Collections.IList;
                 var Words = new List<string>();
 
                 foreach (var word in words)

@@ -41,7 +41,7 @@ namespace EPiServer.Research.Plugins.NHunspell
             options.Add("spellchecker_languages", sb.ToString());
             // The handler URL must match the location of the module folder the service maps its
             // dictionary paths from.
-            options.Add("spellchecker_rpc_url", UriSupport.ResolveUrlBySettings("~/modules/NHunspellchecker/rpc.ashx"));
+            options.Add("spellchecker_rpc_url", UriSupport.ResolveUrlBySettings("~/modules/nhunspellchecker/rpc.ashx"));
 
             return options;
         }
