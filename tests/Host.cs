@@ -17,7 +17,8 @@ namespace Tests
 
         public Host()
         {
-            for (int i = 0; i < 120 && Post("/modules/nhunspellchecker/rpc.ashx", "{\"method\":\"checkWords\",\"params\":[\"en\",[]]}").StatusCode != HttpStatusCode.OK; i++)
+            // Until nginx answers and reaches fastcgi-mono-server4 (502 before that).
+            for (int i = 0; i < 120 && (int)Post("/", "").StatusCode >= 502; i++)
             {
                 Thread.Sleep(500);
             }
