@@ -73,15 +73,15 @@ namespace EPiServer.Research.Plugins.NHunspell
 
                 string result = "";
 
-                ResponseObject responsed = new ResponseObject();
+                ResponseObject response = new ResponseObject();
 
                 // The id is always returned as null here, while the suggestion branch echoes the
                 // request id.
-                responsed.id = null;
-                responsed.result = errors.ToArray();
-                responsed.error = null;
+                response.id = null;
+                response.result = errors.ToArray();
+                response.error = null;
 
-                result = js.Serialize(responsed);
+                result = js.Serialize(response);
 
                 context.Response.Write(result);
 
@@ -95,13 +95,13 @@ namespace EPiServer.Research.Plugins.NHunspell
                 {
                     using (var hunspell = new Hunspell(affix, dic))
                     {
-                        List<string> mashupResult = hunspell.Suggest(word1);
+                        List<string> suggestions = hunspell.Suggest(word1);
 
                         SpellResponse spellResponse = new SpellResponse();
 
                         spellResponse.id = request.id;
                         spellResponse.error = null;
-                        spellResponse.result = mashupResult.ToArray();
+                        spellResponse.result = suggestions.ToArray();
 
                         string result = "";
 
@@ -187,14 +187,14 @@ namespace EPiServer.Research.Plugins.NHunspell
                 // The serializer yields JSON arrays as object[], or as an ArrayList under Mono;
                 // non-string items become null entries.
                 System.Collections.IList words = @params[1] as System.Collections.IList;
-                var Words = new List<string>();
+                var result = new List<string>();
 
                 foreach (var word in words)
                 {
-                    Words.Add(word as string);
+                    result.Add(word as string);
                 }
 
-                return Words.ToArray();
+                return result.ToArray();
             }
         }
     }
