@@ -28,7 +28,7 @@ namespace EPiServer.Research.Plugins.NHunspell
             byte[] buffer = new byte[context.Request.InputStream.Length];
             // The whole body is read in one call, and its length is cast to int.
             context.Request.InputStream.Read(buffer, 0, (int)context.Request.InputStream.Length);
-            string requestString = System.Text.Encoding.UTF8.GetString(buffer);
+            string requestString = Encoding.UTF8.GetString(buffer);
             
             context.Response.ContentType = "text/plain";
             JavaScriptSerializer js = new JavaScriptSerializer();
@@ -71,8 +71,6 @@ namespace EPiServer.Research.Plugins.NHunspell
                     }
                 }
 
-                string result = "";
-
                 ResponseObject response = new ResponseObject();
 
                 // The id is always returned as null here, while the suggestion branch echoes the
@@ -81,9 +79,7 @@ namespace EPiServer.Research.Plugins.NHunspell
                 response.result = errors.ToArray();
                 response.error = null;
 
-                result = js.Serialize(response);
-
-                context.Response.Write(result);
+                context.Response.Write(js.Serialize(response));
 
                 return;
             }
@@ -103,11 +99,7 @@ namespace EPiServer.Research.Plugins.NHunspell
                         spellResponse.error = null;
                         spellResponse.result = suggestions.ToArray();
 
-                        string result = "";
-
-                        result = js.Serialize(spellResponse);
-
-                        context.Response.Write(result);
+                        context.Response.Write(js.Serialize(spellResponse));
                     }
                 }
 
